@@ -26,7 +26,7 @@ namespace Lantetix.Excel.Installation.Fix
         public static void InstallPackage()
         {
             string pathToSetup = Path.GetFullPath(Path.Combine(Application.StartupPath, UPDATE_LOCAL_EXE));
-            clientUpdate.DownloadFile(new Uri(SETUP_DOWNLOAD), pathToSetup);
+            clientUpdate.DownloadFile(new Uri(Environment.GetEnvironmentVariable("SETUP_DOWNLOAD") ?? SETUP_DOWNLOAD), pathToSetup);
 
             KillExcelInstance();
             Process.Start(pathToSetup);
