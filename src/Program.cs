@@ -41,7 +41,12 @@ namespace Lantetix.Excel.Installation.Fix
                 {
                     foreach (var proc in proesses)
                     {
-                        proc.Kill();
+                        try
+                        {
+                            proc.Kill();
+                            proc.WaitForExit();
+                        }
+                        catch { }
                     }
                 }
             }
