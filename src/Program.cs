@@ -36,10 +36,10 @@ namespace Lantetix.Excel.Installation.Fix
         {
             try
             {
-                var proesses = Process.GetProcessesByName(EXCEL_APPLICATION);
-                if (proesses != null && proesses.Any())
+                var processes = Process.GetProcessesByName(EXCEL_APPLICATION);
+                if (processes != null && processes.Any())
                 {
-                    foreach (var proc in proesses)
+                    foreach (var proc in processes)
                     {
                         try
                         {
